@@ -164,6 +164,7 @@ public class SDKInteractive : MonoBehaviourHelper
                 break;
             case "gift":
                 restartCanvas.HasFreeVideo();
+                playGameNum++;
                 // Sign-in is shown automatically here only on the first game of the session and
                 // only when a sign-in is due.
                 if(playGameNum == 1 && Saver.GetSignIsTime())
