@@ -101,7 +101,7 @@ public static class Program
         }
     }
 
-    static void Click(string name)
+    public static bool Click(string name)
     {
         foreach (GameObject go in Active())
         {
@@ -109,13 +109,14 @@ public static class Program
             if (go.name == name && b != null && b.enabled)
             {
                 b.onClick.Invoke();
-                return;
+                return true;
             }
         }
         Console.WriteLine("no button " + name);
+        return false;
     }
 
-    static void Type(string arg)
+    public static void Type(string arg)
     {
         string[] words = arg.Split(' ', 2);
         foreach (GameObject go in Active())
@@ -133,7 +134,7 @@ public static class Program
         Console.WriteLine("no input field " + words[0]);
     }
 
-    static void Drag(float dx)
+    public static void Drag(float dx)
     {
         UIRole role = UnityEngine.Object.FindObjectOfType<UIRole>();
         if (role == null)
@@ -204,7 +205,7 @@ public static class Program
     }
 
     // Active scene objects in hierarchy order.
-    static List<GameObject> Active()
+    public static List<GameObject> Active()
     {
         var list = new List<GameObject>();
         foreach (GameObject go in Host.Roots())

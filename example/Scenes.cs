@@ -125,7 +125,6 @@ public static class Scenes
 
         var start = UI("Start", ui.transform);
         var sc = start.AddComponent<StartCanvas>();
-        sc.panel = panel;
         sc.ProjName = Img("Title", start.transform);
         Img("Image", start.transform);
         var btnStart = Btn("BtnStart", start.transform, () => sc.onClick());
@@ -163,7 +162,6 @@ public static class Scenes
         Btn("BtnRank", items, () => rc.onClickRank());
         var buy = Btn("BtnBuy", items, () => rc.onCLickBuy());
         rc.RandBuyBtn = buy.transform;
-        rc.IconPos = Rect(buy);
         rc.LockAnima = buy.gameObject.AddComponent<Animator>();
         var buyFalse = UI("BuyFalse", buy.transform);
         Img("BuyProgress", buyFalse.transform);

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -230,7 +231,7 @@ namespace UnityEngine
                 }
                 catch (TargetInvocationException e)
                 {
-                    throw e.InnerException;
+                    ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 }
             });
             return true;
