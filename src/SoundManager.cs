@@ -27,10 +27,7 @@ public class SoundManager : MonoBehaviour
 
     public void PlayTouch(int n)
     {
-        if (n >= 0 && n < touch.Length)
-        {
-            audioSource.PlayOneShot(touch[n]);
-        }
+        audioSource.PlayOneShot(touch[n]);
     }
 
     public void PlayFail()
