@@ -207,10 +207,6 @@ namespace DG.Tweening
             return Make(r, duration, () => r.color, c => r.color = c, to, Lerp);
         }
 
-        public static Tweener DOColor(this Graphic g, Color to, float duration)
-        {
-            return Make(g, duration, () => g.color, c => g.color = c, to, Lerp);
-        }
 
         public static Tweener DOOrthoSize(this Camera c, float to, float duration)
         {

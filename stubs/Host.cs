@@ -81,7 +81,6 @@ namespace UnityEngine
         public static void Frame()
         {
             Engine.frame++;
-            Time.unscaledDeltaTime = FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.now += Time.deltaTime;
             Time.real += FrameTime;

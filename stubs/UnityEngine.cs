@@ -248,7 +248,6 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 lossyScale
         {
@@ -325,7 +324,6 @@ namespace UnityEngine
     {
         public Vector2 offsetMin;
         public Vector2 offsetMax;
-        public Vector2 sizeDelta;
 
         public Vector2 anchoredPosition
         {
@@ -473,9 +471,7 @@ namespace UnityEngine
         internal static double real;
         public static float timeScale = 1;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get { return (float)now; } }
-        public static float realtimeSinceStartup { get { return (float)real; } }
     }
 
     public static class Input
@@ -487,7 +483,6 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-        public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
         public static bool anyKey { get { return held || keys.Count > 0; } }
         public static int touchCount { get { return held ? 1 : 0; } }
@@ -524,8 +519,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-
         public static void DeleteAll()
         {
             values.Clear();
@@ -537,18 +530,12 @@ namespace UnityEngine
             return values.TryGetValue(key, out string s) && int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0)
-        {
-            return values.TryGetValue(key, out string s) && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return values.TryGetValue(key, out string s) ? s : defaultValue;
         }
 
         public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, value); }
     }
 
@@ -592,7 +579,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine(message); }
         public static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
         public static void LogException(Exception e) { Console.Error.WriteLine("exception: " + e); }
     }
