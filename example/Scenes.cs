@@ -20,11 +20,6 @@ public static class Scenes
 
     public static void Scene1()
     {
-        // The splash's Timer stays loaded; one is made here only when scene 1 is loaded first.
-        if (Object.FindObjectOfType<Timer>() == null)
-        {
-            Obj("Timer").AddComponent<Timer>();
-        }
         SDKInteractive sdk = null;
         UIPause pause = null;
 
