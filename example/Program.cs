@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using UnityEngine;
@@ -103,7 +102,7 @@ public static class Program
 
     public static bool Click(string name)
     {
-        foreach (GameObject go in Active())
+        foreach (GameObject go in Host.Active())
         {
             Button b = go.GetComponent<Button>();
             if (go.name == name && b != null && b.enabled)
@@ -119,7 +118,7 @@ public static class Program
     public static void Type(string arg)
     {
         string[] words = arg.Split(' ', 2);
-        foreach (GameObject go in Active())
+        foreach (GameObject go in Host.Active())
         {
             InputField field = go.GetComponent<InputField>();
             if (go.name == words[0] && field != null)
@@ -173,7 +172,7 @@ public static class Program
 
     static void Look()
     {
-        foreach (GameObject go in Active())
+        foreach (GameObject go in Host.Active())
         {
             Text text = go.GetComponent<Text>();
             if (text != null && text.enabled)
@@ -202,29 +201,5 @@ public static class Program
     static string Num(float v)
     {
         return (Math.Abs(v) < 0.005f ? 0f : v).ToString("0.00", Inv);
-    }
-
-    // Active scene objects in hierarchy order.
-    public static List<GameObject> Active()
-    {
-        var list = new List<GameObject>();
-        foreach (GameObject go in Host.Roots())
-        {
-            Collect(go.transform, list);
-        }
-        return list;
-    }
-
-    static void Collect(Transform t, List<GameObject> list)
-    {
-        if (!t.gameObject.activeSelf)
-        {
-            return;
-        }
-        list.Add(t.gameObject);
-        foreach (Transform child in t)
-        {
-            Collect(child, list);
-        }
     }
 }

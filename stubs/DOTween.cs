@@ -121,12 +121,6 @@ namespace DG.Tweening
         static Vector3 Lerp(Vector3 a, Vector3 b, float k) => new Vector3(Lerp(a.x, b.x, k), Lerp(a.y, b.y, k), Lerp(a.z, b.z, k));
         static Color Lerp(Color a, Color b, float k) => new Color(Lerp(a.r, b.r, k), Lerp(a.g, b.g, k), Lerp(a.b, b.b, k), Lerp(a.a, b.a, k));
 
-        static float Distance(Vector3 a, Vector3 b)
-        {
-            float x = b.x - a.x, y = b.y - a.y, z = b.z - a.z;
-            return (float)Math.Sqrt(x * x + y * y + z * z);
-        }
-
         // Piecewise-linear at even speed from the start through each waypoint in order.
         static Vector3 PathPoint(Vector3 start, Vector3[] path, float k)
         {
@@ -134,14 +128,14 @@ namespace DG.Tweening
             Vector3 prev = start;
             foreach (Vector3 p in path)
             {
-                total += Distance(prev, p);
+                total += (p - prev).magnitude;
                 prev = p;
             }
             float left = k * total;
             prev = start;
             foreach (Vector3 p in path)
             {
-                float d = Distance(prev, p);
+                float d = (p - prev).magnitude;
                 if (d > 0 && left <= d)
                     return Lerp(prev, p, left / d);
                 left -= d;

@@ -66,7 +66,8 @@ namespace UnityEngine
             return new GameObject(name) { prefab = true };
         }
 
-        public static List<GameObject> Roots() { return Engine.roots.FindAll(go => !go.prefab && !go.destroyed); }
+        // Active scene objects in hierarchy order.
+        public static List<GameObject> Active() { return Engine.Active(); }
 
         public static void Pause(bool paused)
         {
@@ -163,19 +164,24 @@ namespace UnityEngine
         internal static int pendingScene = -1;
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        // Active scene objects in hierarchy order.
         internal static List<GameObject> Active()
         {
             var list = new List<GameObject>();
-            foreach (GameObject go in roots.ToArray()) Collect(go.transform, list);
+            foreach (GameObject go in roots.ToArray())
+            {
+                if (go.activeInHierarchy) Collect(go.transform, list);
+            }
             return list;
         }
 
+        // Below an active object, its own flag tells whether a child is active.
         static void Collect(Transform t, List<GameObject> list)
         {
-            if (!t.gameObject.activeInHierarchy) return;
             list.Add(t.gameObject);
-            foreach (Transform c in t.children) Collect(c, list);
+            foreach (Transform c in t.children)
+            {
+                if (c.gameObject.activeSelf) Collect(c, list);
+            }
         }
 
         internal static List<MonoBehaviour> Behaviours()
@@ -327,13 +333,13 @@ namespace UnityEngine
 
         static GameObject Copy(GameObject src, Transform parent, Dictionary<Object, Object> map)
         {
-            var go = (GameObject)typeof(Object).GetMethod("MemberwiseClone", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(src, null);
+            var go = (GameObject)src.Clone();
             go.components = new List<Component>();
             go.prefab = go.keep = false;
             map[src] = go;
             foreach (Component c in src.components)
             {
-                var cc = (Component)typeof(Object).GetMethod("MemberwiseClone", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, null);
+                var cc = (Component)c.Clone();
                 cc.gameObject = go;
                 if (cc is MonoBehaviour mb) mb.awoken = mb.started = false;
                 go.components.Add(cc);

@@ -28,6 +28,7 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object o) { return ReferenceEquals(this, o); }
         public override int GetHashCode() { return base.GetHashCode(); }
+        internal Object Clone() { return (Object)MemberwiseClone(); }
 
         public static T Instantiate<T>(T original) where T : Object
         {

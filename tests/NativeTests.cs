@@ -16,7 +16,7 @@ public class NativeTests : GameTest
     /// <summary>The newest tip's text of that name (TipInfo or TipCount).</summary>
     static string LastTip(string name)
     {
-        GameObject tip = Program.Active().Last(go => go.name == name);
+        GameObject tip = Host.Active().Last(go => go.name == name);
         return tip.GetComponent<Text>().text;
     }
 

@@ -44,7 +44,7 @@ public class RewardTests : GameTest
         int n = Coins;
         Assert.InRange(n, 3, 7);
         Assert.Equal("+" + n, TextOf("GetGolden"));
-        Assert.Equal(n, Program.Active().FindAll(go => go.name == "FlyCoin(Clone)").Count);
+        Assert.Equal(n, Host.Active().FindAll(go => go.name == "FlyCoin(Clone)").Count);
         Host.Run(1.5f);
         Assert.Null(Find("BtnGift"));
         string shown = TextOf("GiftTxt");

@@ -52,7 +52,7 @@ public abstract class GameTest : IDisposable
 
     protected static GameObject Find(string name)
     {
-        return Program.Active().Find(go => go.name == name);
+        return Host.Active().Find(go => go.name == name);
     }
 
     protected static string TextOf(string name)
