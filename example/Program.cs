@@ -190,10 +190,18 @@ public static class Program
             {
                 Console.WriteLine("image " + go.name + ": " + sprite.name);
             }
-            if (go.GetComponent<SpriteRenderer>() != null)
+            SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
+            if (renderer != null)
             {
                 Vector3 p = go.transform.position;
-                Console.WriteLine("sprite " + go.name + " at (" + Num(p.x) + ", " + Num(p.y) + ")");
+                string drawn = renderer.sprite == null ? "" : ": " + renderer.sprite.name;
+                Console.WriteLine("sprite " + go.name + drawn + " at (" + Num(p.x) + ", " + Num(p.y) + ")");
+            }
+            Camera camera = go.GetComponent<Camera>();
+            if (camera != null && camera.enabled)
+            {
+                Color c = camera.backgroundColor;
+                Console.WriteLine("camera " + go.name + ": size " + Num(camera.orthographicSize) + " colour (" + Num(c.r) + ", " + Num(c.g) + ", " + Num(c.b) + ")");
             }
         }
     }

@@ -64,7 +64,6 @@ public static class Scenes
             gaps[i].AddComponent<SpriteRenderer>();
             // SetParent keeps the gap's world scale (1 in y), so 0.3 is its world radius in any ring.
             var trigger = gaps[i].AddComponent<CircleCollider2D>();
-            trigger.isTrigger = true;
             trigger.radius = 0.3f;
             bases[i] = Host.Prefab("yuan_" + (i + 1));
         }

@@ -17,9 +17,6 @@ public class ColorManager : MonoBehaviour
                 others.Add(colors[i]);
             }
         }
-        if (others.Count > 0)
-        {
-            cam.backgroundColor = others[Random.Range(0, others.Count)];
-        }
+        cam.backgroundColor = others[Random.Range(0, others.Count)];
     }
 }

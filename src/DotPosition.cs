@@ -23,10 +23,6 @@ public class DotPosition : MonoBehaviourHelper
         while (t < duration)
         {
             yield return null;
-            if (target == null)
-            {
-                yield break;
-            }
             t += Time.deltaTime;
             target.localScale = scale * Mathf.Min(t / duration, 1f);
         }

@@ -52,7 +52,7 @@ public class Player : MonoBehaviourHelper
         StartCoroutine(Turn(ring));
     }
 
-    // Counter-clockwise when the ring's gap is left of the top, so the ball takes the short way.
+    // Counter-clockwise when the ring's gap is left of the top.
     IEnumerator Turn(int ring)
     {
         if (ring >= 0 && ring < gameManager.ClockList.Count)
@@ -62,7 +62,7 @@ public class Player : MonoBehaviourHelper
         }
         while (true)
         {
-            if (!gameManager.isStop && time > 0)
+            if (!gameManager.isStop)
             {
                 transform.Rotate(new Vector3(0, 0, direction * 360f / time * Time.deltaTime));
             }

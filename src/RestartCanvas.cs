@@ -220,6 +220,7 @@ public class RestartCanvas : MonoBehaviourHelper
 			Button_video.enabled = false;
 			Button_video.GetComponent<Animator>().speed = 0;
 			RemainSec = videoCountDown - Timer.GameTime;
+			CancelInvoke("VideoCountDown");
 			InvokeRepeating("VideoCountDown", 0, 1);
 		}
 	}
@@ -238,6 +239,7 @@ public class RestartCanvas : MonoBehaviourHelper
 		Button_video.enabled = false;
 		Button_video.GetComponent<Animator>().speed = 0;
 		m_isVideoAvailable = false;
+		CancelInvoke("VideoCountDown");
 		InvokeRepeating("VideoCountDown", 0, 1);
 	}
 

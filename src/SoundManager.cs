@@ -7,7 +7,7 @@ using UnityEngine;
 public class SoundManager : MonoBehaviour
 {
     public AudioSource audioSource;
-    public AudioClip[] touch; // one per hop, 0..11
+    public AudioClip[] touch; // one per hop by rings left; 11 is the gift's (UIGift)
     public AudioClip fail;
     public AudioClip success;
     public AudioClip collect;

@@ -62,8 +62,8 @@ public class UIRedeemCode : MonoBehaviourHelper
     public void Show()
     {
         this.gameObject.SetActive(true);
-        // Clears the field, but the stored code stays until the next focus change.
         input.text = "";
+        redeemCode = "";
         plane.transform.localPosition = new Vector3(-1200, 168, 0);
         plane.transform.DOLocalMove(new Vector3(0, 168, 0), 0.4f);
     }

@@ -23,19 +23,12 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        string className;
-
         public AndroidJavaClass(string className)
         {
-            this.className = className;
         }
 
         public FieldType GetStatic<FieldType>(string fieldName)
         {
-            if (className != "com.unity3d.player.UnityPlayer" || fieldName != "currentActivity")
-            {
-                throw new MissingFieldException(className, fieldName);
-            }
             return (FieldType)(object)new AndroidJavaObject { target = typeof(NativeActivity) };
         }
     }
@@ -45,7 +38,7 @@ namespace UnityEngine
     {
         public static bool Paid;
         static Dictionary<string, string> codes;
-        static HashSet<string> usedCodes = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        static HashSet<string> usedCodes = new HashSet<string>();
 
         public static void Reset()
         {
@@ -128,14 +121,13 @@ namespace UnityEngine
         {
             if (codes == null)
             {
-                codes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                codes = new Dictionary<string, string>();
                 foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "redeem_codes.txt")))
                 {
                     int eq = line.IndexOf('=');
                     if (eq > 0) codes[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
                 }
             }
-            code = (code ?? "").Trim();
             if (codes.TryGetValue(code, out string id) && usedCodes.Add(code))
             {
                 Answer("GetRedeemCode", id);

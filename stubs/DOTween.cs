@@ -10,7 +10,7 @@ namespace DG.Tweening
 
     public enum Ease { Linear, InQuad, OutQuad, InBack, OutBack }
 
-    public enum PathType { Linear, CatmullRom }
+    public enum PathType { CatmullRom }
 
     public enum PathMode { Full3D }
 
@@ -36,11 +36,8 @@ namespace DG.Tweening
         // Jumps the target to the given value now and tweens back to the value it has now.
         public Tweener From()
         {
-            if (!isFrom && !started)
-            {
-                isFrom = true;
-                jumpFrom();
-            }
+            isFrom = true;
+            jumpFrom();
             return this;
         }
 
@@ -179,11 +176,10 @@ namespace DG.Tweening
             return Make(t, duration, () => t.localPosition.y, y => { Vector3 p = t.localPosition; p.y = y; t.localPosition = p; }, to, Lerp);
         }
 
-        public static Tweener DOPath(this Transform t, Vector3[] path, float duration, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D)
+        public static Tweener DOPath(this Transform t, Vector3[] path, float duration, PathType pathType, PathMode pathMode = PathMode.Full3D)
         {
             Vector3[] points = (Vector3[])path.Clone();
-            Vector3 end = points.Length > 0 ? points[points.Length - 1] : t.position;
-            return Make(t, duration, () => t.position, v => t.position = v, end, (a, b, k) => PathPoint(a, points, k));
+            return Make(t, duration, () => t.position, v => t.position = v, points[points.Length - 1], (a, b, k) => PathPoint(a, points, k));
         }
 
         public static Tweener DOFade(this SpriteRenderer r, float to, float duration)

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        public const float FrameTime = 1f / 60;
+        internal const float FrameTime = 1f / 60;
         public static Action[] Scenes;
         public static bool QuitRequested;
         static bool press;
@@ -59,7 +59,7 @@ namespace UnityEngine
         public static void Press() { press = true; }
         public static void Release() { release = true; }
         public static void Key(KeyCode key) { keys.Add(key); }
-        public static void Later(Action a) { Engine.later.Add(a); }
+        internal static void Later(Action a) { Engine.later.Add(a); }
 
         public static GameObject Prefab(string name)
         {
@@ -344,7 +344,6 @@ namespace UnityEngine
                 if (cc is MonoBehaviour mb) mb.awoken = mb.started = false;
                 go.components.Add(cc);
                 map[c] = cc;
-                cc.Cloned(map);
             }
             Transform t = go.transform;
             t.m_parent = parent;
@@ -361,15 +360,6 @@ namespace UnityEngine
                 {
                     object v = f.GetValue(c);
                     if (v is Object o && map.TryGetValue(o, out Object m)) f.SetValue(c, m);
-                    else if (v is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
-                    {
-                        var na = (Array)a.Clone();
-                        for (int i = 0; i < na.Length; i++)
-                        {
-                            if (na.GetValue(i) is Object e && map.TryGetValue(e, out Object me)) na.SetValue(me, i);
-                        }
-                        f.SetValue(c, na);
-                    }
                 }
             }
         }

@@ -45,13 +45,6 @@ namespace UnityEngine.UI
                 foreach (Action a in listeners.ToArray()) a();
             }
         }
-
-        internal override void Cloned(Dictionary<Object, Object> map)
-        {
-            var e = new ButtonClickedEvent();
-            e.listeners.AddRange(onClick.listeners);
-            onClick = e;
-        }
     }
 
     public class InputField : UIBehaviour

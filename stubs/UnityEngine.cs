@@ -25,9 +25,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
-        public override bool Equals(object o) { return ReferenceEquals(this, o); }
-        public override int GetHashCode() { return base.GetHashCode(); }
         internal Object Clone() { return (Object)MemberwiseClone(); }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -76,14 +73,13 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
 
-        public GameObject(string name, params Type[] types)
+        public GameObject(string name)
         {
             this.name = name;
             var t = new Transform();
             t.gameObject = this;
             components.Add(t);
             Engine.roots.Add(this);
-            foreach (Type type in types) AddComponent(type);
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
@@ -178,7 +174,6 @@ namespace UnityEngine
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        internal virtual void Cloned(Dictionary<Object, Object> map) { }
     }
 
     public class Behaviour : Component
@@ -228,7 +223,7 @@ namespace UnityEngine
         Quaternion m_localRotation = Quaternion.identity;
         Vector3 m_localScale = Vector3.one;
 
-        public Transform parent { get { return m_parent; } set { SetParent(value); } }
+        public Transform parent { get { return m_parent; } }
         public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
         public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value.normalized; } }
         public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
@@ -411,18 +406,12 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float speed = 1;
-        internal Dictionary<string, float> floats = new Dictionary<string, float>();
-        public void SetFloat(string name, float value) { floats[name] = value; }
-        internal override void Cloned(Dictionary<Object, Object> map) { floats = new Dictionary<string, float>(floats); }
+        public void SetFloat(string name, float value) { }
     }
 
     public class AudioSource : Behaviour
     {
         public bool mute;
-        public AudioClip clip;
-
-        public void Play() { PlayOneShot(clip); }
-
         public void PlayOneShot(AudioClip c)
         {
             if (!mute && c != null) Console.WriteLine("sound: " + c.name);
@@ -431,7 +420,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger;
     }
 
     public class CircleCollider2D : Collider2D
@@ -460,11 +448,11 @@ namespace UnityEngine
         public RangeAttribute(float min, float max) { }
     }
 
-    public enum KeyCode { None, A, Escape, Space, Return }
+    public enum KeyCode { A, Escape }
 
-    public enum RuntimePlatform { Android, WindowsEditor, LinuxPlayer }
+    public enum RuntimePlatform { Android }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable }
 
     public static class Time
     {

@@ -82,6 +82,14 @@ public class NativeTests : GameTest
         Assert.Equal("兑换码无效或已使用", LastTip("TipInfo"));
         Click("BtnRedeemOk");
         Assert.Equal("请不要重复输入", LastTip("TipInfo"));
+        Program.Type("RedeemInput GOLD252");
+        Host.Frame();
+        Click("BtnRedeemBack");
+        Host.Run(0.5f);
+        Click("BtnRedeem");
+        Host.Run(0.5f);
+        Click("BtnRedeemOk");
+        Assert.Equal("输入不能为空", LastTip("TipInfo"));
         Assert.Equal(0, PlayerPrefs.GetInt("GoldenNum"));
     }
 

@@ -71,6 +71,17 @@ public class RewardTests : GameTest
     }
 
     [Fact]
+    public void VideoAfterRestart()
+    {
+        GameOver();
+        Click("BtnVideo");
+        Again();
+        double left = System.TimeSpan.Parse(TextOf("VideoTxt")).TotalSeconds;
+        Host.Run(3);
+        Assert.Equal(left - 3, System.TimeSpan.Parse(TextOf("VideoTxt")).TotalSeconds);
+    }
+
+    [Fact]
     public void Share()
     {
         GameOver();
