@@ -273,11 +273,6 @@ namespace UnityEngine
             foreach (Transform t in go.transform.children.ToArray()) Deactivated(t.gameObject);
         }
 
-        internal static void RequestScene(int index)
-        {
-            pendingScene = index;
-        }
-
         internal static void Destroy(Object obj, float delay)
         {
             if (obj != null) destroys.Add(Tuple.Create(obj, Time.now + delay));
@@ -293,9 +288,7 @@ namespace UnityEngine
                 return;
             }
             GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
-            Transform t = go.transform;
-            if (t.parent is null) roots.Remove(go);
-            else t.parent.children.Remove(t);
+            go.transform.Detach();
             Kill(go);
         }
 

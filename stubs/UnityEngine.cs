@@ -278,8 +278,7 @@ namespace UnityEngine
             Quaternion rot = rotation;
             Vector3 scale = lossyScale;
             bool was = gameObject.activeInHierarchy;
-            if (m_parent is null) Engine.roots.Remove(gameObject);
-            else m_parent.children.Remove(this);
+            Detach();
             m_parent = p;
             if (p is null) Engine.roots.Add(gameObject);
             else p.children.Add(this);
@@ -290,6 +289,12 @@ namespace UnityEngine
                 m_localScale = p is null ? scale : Divide(scale, p.lossyScale);
             }
             if (!was && gameObject.activeInHierarchy) Engine.Activate(gameObject);
+        }
+
+        internal void Detach()
+        {
+            if (m_parent is null) Engine.roots.Remove(gameObject);
+            else m_parent.children.Remove(this);
         }
 
         public Transform Find(string n)
@@ -594,7 +599,7 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        public static void LoadScene(int sceneBuildIndex) { Engine.RequestScene(sceneBuildIndex); }
+        public static void LoadScene(int sceneBuildIndex) { Engine.pendingScene = sceneBuildIndex; }
     }
 }
 
