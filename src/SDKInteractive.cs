@@ -175,6 +175,7 @@ public class SDKInteractive : MonoBehaviourHelper
                 break;
             case "tryout":
                 Saver.SetHasTyrOutVideo(1);
+                m_HasTyrOutVideo = true;
                 break;
 
         }
@@ -188,6 +189,7 @@ public class SDKInteractive : MonoBehaviourHelper
         if (sAresAdEventStr == "tryout")
         {
             Saver.SetHasTyrOutVideo(0);
+            m_HasTyrOutVideo = false;
         }
     }
 

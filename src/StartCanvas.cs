@@ -41,7 +41,7 @@ public class StartCanvas : MonoBehaviourHelper
     {
 
         Button_start.DOScale(0, 0.5f).From().SetEase(Ease.OutBack).SetDelay(0.3f);
-        btnItems.transform.localPosition = new Vector3(btnItems.transform.position.x, -650f, btnItems.transform.position.z);
+        btnItems.transform.localPosition = new Vector3(btnItems.transform.localPosition.x, -650f, btnItems.transform.localPosition.z);
         btnItems.transform.DOLocalMoveY(-1100, 0.5f).From().SetEase(Ease.OutBack).SetDelay(0.5f);
         ProjName.DOFade(0, 1f).From().SetDelay(0.5f);
     }

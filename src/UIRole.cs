@@ -218,6 +218,7 @@ public class UIRole : MonoBehaviourHelper {
             else
             {
                 img.sprite = roleData.m_roles[roleData.m_playerLock[1]];
+                img.GetComponent<Image>().color = Color.white;
                 img.SetNativeSize();
             } 
         }
@@ -264,10 +265,12 @@ public class UIRole : MonoBehaviourHelper {
         else
         {
             btn_buy.SetActive(true);
-            // The try button is only turned on here, never turned off in this branch, so it may
-            // stay shown from an earlier role.
             if (Saver.GetHasTyrOutVideo()) {
                 btn_try.SetActive(true);
+            }
+            else
+            {
+                btn_try.SetActive(false);
             }
             btn_play.SetActive(false);
         }

@@ -45,6 +45,8 @@ public class UISetting : MonoBehaviour
         Debug.Log("-----share");
         Saver.Share("小动物大逃亡");
       
+        // From() tweens back to the current scale, so a tap mid-tween must not leave it there.
+        but_share.transform.localScale = Vector3.one;
         but_share.transform.DOScale(new Vector3(1.2f, 1.2f, 0), 0.3f).From().SetEase(Ease.OutBack).SetDelay(0.1f);
 
     }

@@ -162,8 +162,8 @@ public class UISign : MonoBehaviourHelper
 
 		for (int i = 0; i < (box.transform.childCount); i++)
 		{
-			// Each child's delay grows by 0.02 s and dur sums them. With five children that is 0 +
-			// 0.02 + 0.04 + 0.06 + 0.08 = 0.2 s before the panel is disabled.
+			// Each child's delay grows by 0.02 s and dur sums them: with seven children 0.42 s, when
+			// the last child's tween ends. The button's tween ends later, at 0.6 s.
 			float dur2 = 0.02f * i;
 			dur = dur + dur2;
 			box.transform.GetChild(i).DOScale(new Vector2(0, 0), 0.3f).SetEase(Ease.InBack).SetDelay(dur2);
@@ -171,7 +171,7 @@ public class UISign : MonoBehaviourHelper
 		btn_get.transform.DOScale(new Vector2(0, 0), 0.3f).SetEase(Ease.InBack).SetDelay(0.3f);
        imgBtnBack.rectTransform.DOScale(Vector2.zero, 0.3f).SetEase(Ease.OutBack);
 
-        StartCoroutine(IEEndHide(dur));
+        StartCoroutine(IEEndHide(Mathf.Max(dur, 0.6f)));
 	}
 	IEnumerator IEEndHide(float dur)
 	{
@@ -184,6 +184,11 @@ public class UISign : MonoBehaviourHelper
         if (Saver.GetSignIsTime())
         {
             txt_timer.text = "当前可以领取";
+            if (!btn_get.enabled)
+            {
+                // The daily reset came while the panel is open: reload the day, marks and reset time.
+                LoadingSign();
+            }
             btn_get.GetComponent<Image>().color = Color.white;
             btn_get.enabled = true;
         }

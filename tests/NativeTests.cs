@@ -7,12 +7,6 @@ using Xunit;
 
 public class NativeTests : GameTest
 {
-    static void Send(string method, string arg)
-    {
-        GameObject.Find("SDK").SendMessage(method, arg);
-        Host.Frame();
-    }
-
     /// <summary>The newest tip's text of that name (TipInfo or TipCount).</summary>
     static string LastTip(string name)
     {

@@ -180,6 +180,17 @@ public class RewardTests : GameTest
         Assert.Equal(100, Claim(2, true));
         Assert.Equal(30, Claim(4, false));
         Assert.Equal(200, Claim(6, true));
+        // The daily reset comes while the panel is still open after the seventh day.
+        Send("TimeBack", Saver.GetUpdateTime());
+        Host.Run(1.1f);
+        Assert.Equal(0, PlayerPrefs.GetInt("SignIn"));
+        Assert.Null(Find("Ok2"));
+        Click("BtnGet");
+        Click("BtnDouble");
+        Assert.Equal(1, PlayerPrefs.GetInt("SignIn"));
+        Assert.NotNull(Find("Ok1"));
+        Host.Frame();
+        Assert.StartsWith("下一次领取：", TextOf("SignTxt"));
     }
 
     [Fact]

@@ -50,6 +50,12 @@ public abstract class GameTest : IDisposable
         Host.Frame();
     }
 
+    protected static void Send(string method, string arg)
+    {
+        GameObject.Find("SDK").SendMessage(method, arg);
+        Host.Frame();
+    }
+
     protected static GameObject Find(string name)
     {
         return Host.Active().Find(go => go.name == name);
