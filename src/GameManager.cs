@@ -188,9 +188,7 @@ public class GameManager : MonoBehaviourHelper
                 tempCircle.localScale = new Vector3(tempCircle.localScale.x - gapClub, tempCircle.localScale.y, tempCircle.localScale.z);
                 tempCircle.SetParent(tempObjCycle.transform.Find("Dot"));
                 tempCircle.localPosition = tempObjCycle.transform.GetComponent<Transform>().Find("Dot").Find("Empty").transform.localPosition;
-                var temp = tempCircle.localScale;
                 tempObjCycle.transform.GetComponent<Transform>().Find("Dot").GetComponent<DotPosition>().dotTransform = tempCircle;
-                tempCircle.localScale = temp;
                 tempCircle.GetComponent<SpriteRenderer>().sortingOrder = tempObjCycle.GetComponent<SpriteRenderer>().sortingOrder + 1;
                 // Star
                 if (i == CircleNum)
@@ -213,10 +211,8 @@ public class GameManager : MonoBehaviourHelper
                     Transform tempCircleBase = Instantiate(CircleObj[i - 1].transform);
                     tempCircleBase.SetParent(tempObjCycle.transform);
                     tempCircleBase.localScale = Vector3.one;
-                    tempCircleBase.localPosition = tempObjCycle.transform.GetComponent<Transform>().Find("Dot").transform.localPosition; ;
-                    var tempBase = tempCircleBase.localScale;
+                    tempCircleBase.localPosition = tempObjCycle.transform.GetComponent<Transform>().Find("Dot").transform.localPosition;
                     tempObjCycle.transform.GetComponent<Transform>().Find("Dot").GetComponent<DotPosition>().dotTransform = tempCircleBase;
-                    tempCircleBase.localScale = tempBase;
                 }
                 tempObjCycle.transform.GetComponent<Transform>().Find("Dot").GetComponent<DotPosition>().DoPosition();
 
@@ -230,9 +226,7 @@ public class GameManager : MonoBehaviourHelper
                 tempObjCycle.GetComponent<Transform>().Find("Dot").Find("Empty").transform.position = new Vector3(tempObjCycle.GetComponent<Transform>().Find("Dot").Find("Empty").transform.position.x,
                     player.playerTransform.Find("Circle").localScale.y / 2,
                     tempObjCycle.GetComponent<Transform>().Find("Dot").Find("Empty").transform.position.z);
-                var temp = tempCircleBase.localScale;
                 tempObjCycle.transform.GetComponent<Transform>().Find("Dot").GetComponent<DotPosition>().dotTransform = tempCircleBase;
-                tempCircleBase.localScale = temp;
                 tempGAPCircle.transform.position = new Vector3(tempObjCycle.transform.GetComponent<Transform>().Find("Dot").Find("Empty").transform.position.x, tempObjCycle.transform.GetComponent<Transform>().Find("Dot").Find("Empty").transform.position.y - tempObjCycle.transform.localScale.y, tempObjCycle.transform.GetComponent<Transform>().Find("Dot").Find("Empty").transform.position.z);
             }
 
@@ -307,9 +301,7 @@ public class GameManager : MonoBehaviourHelper
             tempCircleBase.SetParent(ClockList[RunCircle - CircleNum].transform);
             tempCircleBase.localScale = Vector3.one;
             tempCircleBase.localPosition = ClockList[RunCircle - CircleNum].transform.GetComponent<Transform>().Find("Dot").transform.localPosition;
-            var temp = tempCircleBase.localScale;
             ClockList[RunCircle - CircleNum].transform.GetComponent<Transform>().Find("Dot").GetComponent<DotPosition>().dotTransform = tempCircleBase;
-            tempCircleBase.localScale = temp;
         }
     }
 
@@ -326,9 +318,7 @@ public class GameManager : MonoBehaviourHelper
             tempCircleBase.SetParent(ClockList[RunCircle - CircleNum].transform);
             tempCircleBase.localScale = Vector3.one;
             tempCircleBase.localPosition = ClockList[RunCircle - CircleNum].transform.GetComponent<Transform>().Find("Dot").transform.localPosition;
-            var temp = tempCircleBase.localScale;
             ClockList[RunCircle - CircleNum].transform.GetComponent<Transform>().Find("Dot").GetComponent<DotPosition>().dotTransform = tempCircleBase;
-            tempCircleBase.localScale = temp;
         }
         Destroy(ClockList[RunCircle - (CircleNum + 1)].transform.Find("Dot").Find("gap " + (CircleNum + 1) + "(Clone)").gameObject);
         effectInterface.GoAwayCircle(ClockList[RunCircle - (CircleNum + 1)]);
@@ -368,7 +358,6 @@ public class GameManager : MonoBehaviourHelper
         // The best score is written only when it is beaten.
         if (PlayerPrefs.GetInt("ScoreNum", 0) < canvasManager.NowScore)
         {
-            int nowScore = canvasManager.NowScore;
             PlayerPrefs.SetInt("ScoreNum", canvasManager.NowScore);
         }
         soundManager.PlayFail();

@@ -40,7 +40,6 @@ public class LockPanel : MonoBehaviourHelper
 			// with keys 1 through Count. At least one role must still be locked: with none the
 			// arrays are empty and names[0] fails.
 			for (int i = 1; i <= roleData.m_playerInfo.Count; i++) {
-                string uu= roleData.m_playerInfo[i][1];
 				if (PlayerPrefs.GetInt ("Role_" +roleData.m_playerInfo [i] [0] , 0) == 0) {
 					roles ++;
 				}
@@ -49,7 +48,6 @@ public class LockPanel : MonoBehaviourHelper
 			int[] uis = new int[roles];
 			int o = 0;
 			for (int i = 1; i <= roleData.m_playerInfo.Count; i++) {
-				string uu= roleData.m_playerInfo[i][1];
 				if (PlayerPrefs.GetInt ("Role_" +roleData.m_playerInfo [i] [0] , 0) == 0) {
 					names [o] = "Role_" + roleData.m_playerInfo [i] [0];
 					uis [o] = i;
@@ -86,9 +84,9 @@ public class LockPanel : MonoBehaviourHelper
 		// Each callback cancels its own name, so repeated clicks inside the delay produce only one
 		// run.
 		CancelInvoke ("giftSys");
-		syss1 = Instantiate (sys1) as GameObject;
-		syss2 = Instantiate (sys2) as GameObject;
-		syss3 = Instantiate (sys3) as GameObject;
+		syss1 = Instantiate (sys1);
+		syss2 = Instantiate (sys2);
+		syss3 = Instantiate (sys3);
 		syss1.transform.SetParent (GiftBtn.transform);
 		syss2.transform.SetParent (GiftBtn.transform);
 		syss3.transform.SetParent (GiftBtn.transform);

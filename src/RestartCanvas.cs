@@ -35,8 +35,8 @@ public class RestartCanvas : MonoBehaviourHelper
 		LoadingSDKInfo();
 		isJoin = true;
 		Restart.DOFade(0, 0.5f).From();
-		Button_restart.DOScale(0, 0.5f).From().SetEase(Ease.OutBack).SetDelay(0.3f);;
-		btnItems.transform.DOLocalMoveY(-1100, 0.5f).From().SetEase(Ease.OutBack).SetDelay(0.5f);;
+		Button_restart.DOScale(0, 0.5f).From().SetEase(Ease.OutBack).SetDelay(0.3f);
+		btnItems.transform.DOLocalMoveY(-1100, 0.5f).From().SetEase(Ease.OutBack).SetDelay(0.5f);
 
 		Score.transform.DOLocalMoveX(-600, 0.3f).From();
 		Best_score.transform.DOLocalMoveX(-600, 0.3f).From().SetDelay(0.1f);
@@ -45,7 +45,6 @@ public class RestartCanvas : MonoBehaviourHelper
 		// counts the roles whose Role_<id> pref is still 0, meaning locked.
 		for (int i = 1; i <= roleData.m_playerInfo.Count; i++)
 		{
-			string str = roleData.m_playerInfo[i][1];
 			int isUnlock = PlayerPrefs.GetInt("Role_" + roleData.m_playerInfo[i][0], 0);
 			if (isUnlock == 0)
 			{
@@ -62,14 +61,14 @@ public class RestartCanvas : MonoBehaviourHelper
 		{
 			LockAnima.SetFloat("active", 0.4f);
 			RandBuyBtn.Find("BuyFalse").gameObject.SetActive(true);
-			RandBuyBtn.Find("BuyFalse").Find("BuyProgress").gameObject.GetComponent<Image>().fillAmount = ((float)(PlayerPrefs.GetInt("GoldenNum")) / float.Parse(roleData.m_playerLock[2]));
+			RandBuyBtn.Find("BuyFalse").Find("BuyProgress").gameObject.GetComponent<Image>().fillAmount = (PlayerPrefs.GetInt("GoldenNum") / float.Parse(roleData.m_playerLock[2]));
 			RandBuyBtn.Find("BuyFalse").Find("ProgressTxt").gameObject.GetComponent<Text>().text = PlayerPrefs.GetInt("GoldenNum") + "/" + roleData.m_playerLock[2];
 		}
 		else
 		{
 			LockAnima.SetFloat("active", 0.6f);
 			RandBuyBtn.Find("BuyFalse").gameObject.SetActive(true);
-			RandBuyBtn.Find("BuyFalse").Find("BuyProgress").gameObject.GetComponent<Image>().fillAmount = ((float)(PlayerPrefs.GetInt("GoldenNum")) / float.Parse(roleData.m_playerLock[2]));
+			RandBuyBtn.Find("BuyFalse").Find("BuyProgress").gameObject.GetComponent<Image>().fillAmount = (PlayerPrefs.GetInt("GoldenNum") / float.Parse(roleData.m_playerLock[2]));
 			RandBuyBtn.Find("BuyFalse").Find("ProgressTxt").gameObject.GetComponent<Text>().text = PlayerPrefs.GetInt("GoldenNum") + "/" + roleData.m_playerLock[2];
 		}
 
@@ -256,9 +255,7 @@ public class RestartCanvas : MonoBehaviourHelper
 		get { return m_remainSec;}
 		set {
 			m_remainSec = value;
-			string str = "";
-			str=Saver.TimeCycle(m_remainSec);
-			txt_VideoCountdown.text = str;
+			txt_VideoCountdown.text = Saver.TimeCycle(m_remainSec);
 			// Reaching zero sets IsVideoAvailable, whose setter calls CanClickVideo and cancels
 			// the repeating countdown.
 			if (m_remainSec <= 0)

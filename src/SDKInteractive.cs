@@ -71,7 +71,7 @@ public class SDKInteractive : MonoBehaviourHelper
         int num = coinsNum[index - 1];
         GetResAnimArgs gra = new GetResAnimArgs();
         gra.tipsInfo = "兑换成功，获得";
-        gra.resCount =( num).ToString();
+        gra.resCount = num.ToString();
         this.ShowTipsAnim(gra);
         canvasManager.goldenAdd(num);
 
@@ -292,10 +292,9 @@ public class SDKInteractive : MonoBehaviourHelper
 
     public void ShowTipsAnim(GetResAnimArgs gra)
     {
-        GetResAnimArgs gras = gra;
         // Each tip is a new instance destroyed after 2 seconds, so several tips can overlap.
-        GameObject tempObj = Instantiate(tipsAnimPre) as GameObject;
-        tempObj.GetComponent<GetResAnim>().Init(gras);
+        GameObject tempObj = Instantiate(tipsAnimPre);
+        tempObj.GetComponent<GetResAnim>().Init(gra);
         tempObj.transform.SetParent(this.transform);
         tempObj.transform.localPosition = new Vector3(0, 200, 0);
         tempObj.transform.localScale = Vector3.one;

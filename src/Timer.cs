@@ -23,7 +23,7 @@ public class Timer : MonoBehaviourHelper
     private long tpmeUpdateTime;
     protected void Awake()
     {
-        tpmeUpdateTime = long.Parse(Saver.GetUpdateTime()); ;
+        tpmeUpdateTime = long.Parse(Saver.GetUpdateTime());
         StartCoroutine(RegisterTime());
     }
 
@@ -109,7 +109,7 @@ public class Timer : MonoBehaviourHelper
     public void TimeBack(string time)
     {
         Debug.Log("-----TimeBack  :" + time);
-        GameTime = (long.Parse(time));
+        GameTime = long.Parse(time);
     }
 
     bool fading = false;

@@ -24,9 +24,7 @@ public class UIGift : MonoBehaviourHelper
         set
         {
             m_remainSec = value;
-            String temp = "";
-            temp = Saver.TimeCycle(m_remainSec);
-            texGift.text = temp;
+            texGift.text = Saver.TimeCycle(m_remainSec);
             if (m_remainSec <= 0)
             {
                 IsGiftAvailable = true;

@@ -65,13 +65,13 @@ public class UIRole : MonoBehaviourHelper {
 
     public int CurBoxIndex
     {
-        get { return m_curBoxIndex; ; }
+        get { return m_curBoxIndex; }
         set { m_curBoxIndex = value; }
     }
 
     public int CurRoleIndex
     {
-        get { return m_curRoleIndex; ; }
+        get { return m_curRoleIndex; }
         set { m_curRoleIndex = value;
             if (m_curRoleIndex < 1)
             {

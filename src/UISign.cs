@@ -194,8 +194,7 @@ public class UISign : MonoBehaviourHelper
         }
         else
         {
-            string str = Saver.TimeCycle(tpmeUpdateTime - Timer.GameTime);
-            txt_timer.text = "下一次领取：" + str;
+            txt_timer.text = "下一次领取：" + Saver.TimeCycle(tpmeUpdateTime - Timer.GameTime);
         }
     }
 
