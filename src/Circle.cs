@@ -33,7 +33,7 @@ public class Circle : MonoBehaviourHelper {
 		if (NowRun == 0) {
 			// The index RunCircle - CircleNum must lie within ClockList. The sprite turns 400
 			// degrees a second, clockwise while that dot is left of the screen.
-			if (gameManager.ClockList [gameManager.RunCircle-gameManager.CircleNum].GetComponent<Transform> ().Find ("Dot").GetComponent<DotPosition> ().isLeftOfScreen ()) {
+			if (gameManager.ClockList [gameManager.RunCircle-gameManager.CircleNum].transform.Find ("Dot").GetComponent<DotPosition> ().isLeftOfScreen ()) {
 				
 				gameObj.transform.Rotate(Vector3.forward * Time.deltaTime*(-400));
 			} else {

@@ -132,22 +132,22 @@ public class GameManager : MonoBehaviourHelper
             // More rings need a wider view: 10 rings use size 15, 6 rings use 9, and five or fewer
             // use 8, each tweened over 1 s.
             case 10:
-                thisCamera.GetComponent<Camera>().DOOrthoSize(15, 1f);
+                thisCamera.DOOrthoSize(15, 1f);
                 break;
             case 9:
-                thisCamera.GetComponent<Camera>().DOOrthoSize(14, 1f);
+                thisCamera.DOOrthoSize(14, 1f);
                 break;
             case 8:
-                thisCamera.GetComponent<Camera>().DOOrthoSize(12f, 1f);
+                thisCamera.DOOrthoSize(12f, 1f);
                 break;
             case 7:
-                thisCamera.GetComponent<Camera>().DOOrthoSize(11f, 1f);
+                thisCamera.DOOrthoSize(11f, 1f);
                 break;
             case 6:
-                thisCamera.GetComponent<Camera>().DOOrthoSize(9f, 1f);
+                thisCamera.DOOrthoSize(9f, 1f);
                 break;
             default:
-                thisCamera.GetComponent<Camera>().DOOrthoSize(8f, 1f);
+                thisCamera.DOOrthoSize(8f, 1f);
                 break;
         }
         // RunCircle keeps the starting count while CircleNum counts down one per hop. RunCircle -
@@ -176,7 +176,7 @@ public class GameManager : MonoBehaviourHelper
             // Start point
             var tempGAPCircle = new GameObject();
             tempGAPCircle.transform.SetParent(MonoBehaviourHelper.player.transform);
-            tempGAPCircle.transform.position = tempObjCycle.transform.GetComponent<Transform>().Find("Dot").Find("Empty").transform.position;
+            tempGAPCircle.transform.position = tempObjCycle.transform.Find("Dot").Find("Empty").position;
             ClockList.Add(tempObjCycle);
 
 
@@ -187,8 +187,8 @@ public class GameManager : MonoBehaviourHelper
                 tempCircle.GetComponent<SpriteRenderer>().color = colorList[i][NowColorNum];
                 tempCircle.localScale = new Vector3(tempCircle.localScale.x - gapClub, tempCircle.localScale.y, tempCircle.localScale.z);
                 tempCircle.SetParent(tempObjCycle.transform.Find("Dot"));
-                tempCircle.localPosition = tempObjCycle.transform.GetComponent<Transform>().Find("Dot").Find("Empty").transform.localPosition;
-                tempObjCycle.transform.GetComponent<Transform>().Find("Dot").GetComponent<DotPosition>().dotTransform = tempCircle;
+                tempCircle.localPosition = tempObjCycle.transform.Find("Dot").Find("Empty").localPosition;
+                tempObjCycle.transform.Find("Dot").GetComponent<DotPosition>().dotTransform = tempCircle;
                 tempCircle.GetComponent<SpriteRenderer>().sortingOrder = tempObjCycle.GetComponent<SpriteRenderer>().sortingOrder + 1;
                 // Star
                 if (i == CircleNum)
@@ -197,7 +197,7 @@ public class GameManager : MonoBehaviourHelper
                     {
                         // Only a new game places the player 0.7 above the outer gap and hides it.
                         // Later levels keep its position.
-                        MonoBehaviourHelper.player.playerTransform.transform.position = new Vector2(tempCircle.position.x, tempCircle.position.y + 0.7f);
+                        MonoBehaviourHelper.player.playerTransform.position = new Vector2(tempCircle.position.x, tempCircle.position.y + 0.7f);
                         MonoBehaviourHelper.player.playerTransform.gameObject.SetActive(false);
                     }
                     // "Role" defaults to 1. Column 1 names the skin, and column 3 must parse as an
@@ -211,10 +211,10 @@ public class GameManager : MonoBehaviourHelper
                     Transform tempCircleBase = Instantiate(CircleObj[i - 1].transform);
                     tempCircleBase.SetParent(tempObjCycle.transform);
                     tempCircleBase.localScale = Vector3.one;
-                    tempCircleBase.localPosition = tempObjCycle.transform.GetComponent<Transform>().Find("Dot").transform.localPosition;
-                    tempObjCycle.transform.GetComponent<Transform>().Find("Dot").GetComponent<DotPosition>().dotTransform = tempCircleBase;
+                    tempCircleBase.localPosition = tempObjCycle.transform.Find("Dot").localPosition;
+                    tempObjCycle.transform.Find("Dot").GetComponent<DotPosition>().dotTransform = tempCircleBase;
                 }
-                tempObjCycle.transform.GetComponent<Transform>().Find("Dot").GetComponent<DotPosition>().DoPosition();
+                tempObjCycle.transform.Find("Dot").GetComponent<DotPosition>().DoPosition();
 
             }
             else
@@ -222,12 +222,12 @@ public class GameManager : MonoBehaviourHelper
                 // Final stop
                 Transform tempCircleBase = Instantiate(CircleObj[i - 1].transform);
                 tempCircleBase.SetParent(tempObjCycle.transform);
-                tempCircleBase.localPosition = tempObjCycle.transform.GetComponent<Transform>().Find("Dot").transform.localPosition;
-                tempObjCycle.GetComponent<Transform>().Find("Dot").Find("Empty").transform.position = new Vector3(tempObjCycle.GetComponent<Transform>().Find("Dot").Find("Empty").transform.position.x,
+                tempCircleBase.localPosition = tempObjCycle.transform.Find("Dot").localPosition;
+                tempObjCycle.transform.Find("Dot").Find("Empty").position = new Vector3(tempObjCycle.transform.Find("Dot").Find("Empty").position.x,
                     player.playerTransform.Find("Circle").localScale.y / 2,
-                    tempObjCycle.GetComponent<Transform>().Find("Dot").Find("Empty").transform.position.z);
-                tempObjCycle.transform.GetComponent<Transform>().Find("Dot").GetComponent<DotPosition>().dotTransform = tempCircleBase;
-                tempGAPCircle.transform.position = new Vector3(tempObjCycle.transform.GetComponent<Transform>().Find("Dot").Find("Empty").transform.position.x, tempObjCycle.transform.GetComponent<Transform>().Find("Dot").Find("Empty").transform.position.y - tempObjCycle.transform.localScale.y, tempObjCycle.transform.GetComponent<Transform>().Find("Dot").Find("Empty").transform.position.z);
+                    tempObjCycle.transform.Find("Dot").Find("Empty").position.z);
+                tempObjCycle.transform.Find("Dot").GetComponent<DotPosition>().dotTransform = tempCircleBase;
+                tempGAPCircle.transform.position = new Vector3(tempObjCycle.transform.Find("Dot").Find("Empty").position.x, tempObjCycle.transform.Find("Dot").Find("Empty").position.y - tempObjCycle.transform.localScale.y, tempObjCycle.transform.Find("Dot").Find("Empty").position.z);
             }
 
             MovePosList.Add(tempGAPCircle);
@@ -271,10 +271,10 @@ public class GameManager : MonoBehaviourHelper
             // This is the last hop, from the second innermost ring into the centre. The innermost
             // Dot copies its rotation. The 0.5 s move ends before the 1 s fade, so MoveNewLevel
             // runs before ChangeEnd.
-            gameManager.ClockList[gameManager.RunCircle - gameManager.CircleNum].GetComponent<Transform>().Find("Dot").GetComponent<DotPosition>().StopAllCoroutines();
+            gameManager.ClockList[gameManager.RunCircle - gameManager.CircleNum].transform.Find("Dot").GetComponent<DotPosition>().StopAllCoroutines();
             soundManager.PlayTouch(CircleNum);
-            ClockList[ClockList.Count - 1].GetComponent<Transform>().Find("Dot").rotation = ClockList[ClockList.Count - 2].GetComponent<Transform>().Find("Dot").rotation;
-            ClockList[RunCircle - CircleNum].GetComponent<Transform>().Find("Dot").Find("gap " + CircleNum + "(Clone)").GetComponent<SpriteRenderer>().DOColor(Color.clear, 1f).OnComplete(ChangeEnd);
+            ClockList[ClockList.Count - 1].transform.Find("Dot").rotation = ClockList[ClockList.Count - 2].transform.Find("Dot").rotation;
+            ClockList[RunCircle - CircleNum].transform.Find("Dot").Find("gap " + CircleNum + "(Clone)").GetComponent<SpriteRenderer>().DOColor(Color.clear, 1f).OnComplete(ChangeEnd);
             MonoBehaviourHelper.player.playerTransform.DOMove(MovePosList[ClockList.Count - 1].transform.position, 0.5f).OnComplete(MoveNewLevel);
             CircleNum--;
             MonoBehaviourHelper.player.isTouchNext = 0;
@@ -294,14 +294,14 @@ public class GameManager : MonoBehaviourHelper
     {
         Destroy(ClockList[RunCircle - 1].transform.Find("yuan_1(Clone)").gameObject);
         effectInterface.GoAwayCircle(ClockList[RunCircle - 2]);
-        ClockList[RunCircle - (CircleNum + 1)].GetComponent<Transform>().Find("Dot").GetComponent<DotPosition>().StopAllCoroutines();
+        ClockList[RunCircle - (CircleNum + 1)].transform.Find("Dot").GetComponent<DotPosition>().StopAllCoroutines();
         if (CircleNum > 1)
         {
             Transform tempCircleBase = Instantiate(CircleObj[CircleNum - 1].transform);
             tempCircleBase.SetParent(ClockList[RunCircle - CircleNum].transform);
             tempCircleBase.localScale = Vector3.one;
-            tempCircleBase.localPosition = ClockList[RunCircle - CircleNum].transform.GetComponent<Transform>().Find("Dot").transform.localPosition;
-            ClockList[RunCircle - CircleNum].transform.GetComponent<Transform>().Find("Dot").GetComponent<DotPosition>().dotTransform = tempCircleBase;
+            tempCircleBase.localPosition = ClockList[RunCircle - CircleNum].transform.Find("Dot").localPosition;
+            ClockList[RunCircle - CircleNum].transform.Find("Dot").GetComponent<DotPosition>().dotTransform = tempCircleBase;
         }
     }
 
@@ -310,15 +310,15 @@ public class GameManager : MonoBehaviourHelper
 
         // The old ring's dot coroutines stop before its base is destroyed. The new current ring
         // gets a base only if it is not the innermost, which got one in SetNewGame.
-        ClockList[RunCircle - (CircleNum + 1)].GetComponent<Transform>().Find("Dot").GetComponent<DotPosition>().StopAllCoroutines();
+        ClockList[RunCircle - (CircleNum + 1)].transform.Find("Dot").GetComponent<DotPosition>().StopAllCoroutines();
         Destroy(ClockList[RunCircle - (CircleNum + 1)].transform.Find("yuan_" + (CircleNum + 1) + "(Clone)").gameObject);
         if (CircleNum > 1)
         {
             Transform tempCircleBase = Instantiate(CircleObj[CircleNum - 1].transform);
             tempCircleBase.SetParent(ClockList[RunCircle - CircleNum].transform);
             tempCircleBase.localScale = Vector3.one;
-            tempCircleBase.localPosition = ClockList[RunCircle - CircleNum].transform.GetComponent<Transform>().Find("Dot").transform.localPosition;
-            ClockList[RunCircle - CircleNum].transform.GetComponent<Transform>().Find("Dot").GetComponent<DotPosition>().dotTransform = tempCircleBase;
+            tempCircleBase.localPosition = ClockList[RunCircle - CircleNum].transform.Find("Dot").localPosition;
+            ClockList[RunCircle - CircleNum].transform.Find("Dot").GetComponent<DotPosition>().dotTransform = tempCircleBase;
         }
         Destroy(ClockList[RunCircle - (CircleNum + 1)].transform.Find("Dot").Find("gap " + (CircleNum + 1) + "(Clone)").gameObject);
         effectInterface.GoAwayCircle(ClockList[RunCircle - (CircleNum + 1)]);

@@ -50,7 +50,7 @@ public class ScreenMove : MonoBehaviourHelper
         isMoving = false;
         //玩家开始移动
         gameManager.isMoving = false;
-        player.playerTransform.transform.position = new Vector2(gameManager.MovePosList[0].transform.position.x, gameManager.MovePosList[0].transform.position.y + 0.7f);
+        player.playerTransform.position = new Vector2(gameManager.MovePosList[0].transform.position.x, gameManager.MovePosList[0].transform.position.y + 0.7f);
 
         player.playerTransform.Find("Circle").DOScale(1f, 0.5f).OnComplete(goMove);
         player.playerTransform.Find(roleData.m_playerInfo[PlayerPrefs.GetInt("Role", 1)][1]).gameObject.SetActive(true);

@@ -203,7 +203,7 @@ public class UIRole : MonoBehaviourHelper {
         if (GetRoleOwn(roleId))
         {
             img.sprite = roleData.m_roles[roleData.m_playerInfo[GetNewImgIndex(offset)][1]];
-            img.GetComponent<Image>().color = Color.white;
+            img.color = Color.white;
             img.SetNativeSize();
         }
         else
@@ -212,13 +212,13 @@ public class UIRole : MonoBehaviourHelper {
             if (Saver.GetIsTryUseOn(roleId))
             {
                 img.sprite = roleData.m_roles[roleData.m_playerInfo[GetNewImgIndex(offset)][1]];
-                img.GetComponent<Image>().color = Color.gray;
+                img.color = Color.gray;
                 img.SetNativeSize();
             }
             else
             {
                 img.sprite = roleData.m_roles[roleData.m_playerLock[1]];
-                img.GetComponent<Image>().color = Color.white;
+                img.color = Color.white;
                 img.SetNativeSize();
             } 
         }

@@ -40,7 +40,7 @@ public class playerTrans : MonoBehaviourHelper
            if(player.time > 1)
             {
                 player.time -= 0.5f;
-                gameManager.thisCamera.GetComponent<Camera>().DOOrthoSize(gameManager.thisCamera.GetComponent<Camera>().orthographicSize +0.5f,1);
+                gameManager.thisCamera.DOOrthoSize(gameManager.thisCamera.orthographicSize +0.5f,1);
             }
         }
 
