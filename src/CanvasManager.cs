@@ -62,13 +62,13 @@ public class CanvasManager:MonoBehaviourHelper {
 
 			canvasBG.transform.Find ("Panel").GetComponent<Image>().DOFade (0.0f, 0.0f);
 			canvasBG.transform.Find ("UIScoreFont").gameObject.SetActive (true);
-			GameObject gg = Instantiate (TuroPanel);
+			GameObject tutorial = Instantiate (TuroPanel);
 			// SetParent keeps the world transform, so offsets and scale are reset to fill the
 			// parent at size one.
-			gg.transform.SetParent (canvasBG.transform);
-			gg.GetComponent<RectTransform> ().offsetMax = Vector2.zero;
-			gg.GetComponent<RectTransform> ().offsetMin = Vector2.zero;
-			gg.transform.localScale = Vector3.one;
+			tutorial.transform.SetParent (canvasBG.transform);
+			tutorial.GetComponent<RectTransform> ().offsetMax = Vector2.zero;
+			tutorial.GetComponent<RectTransform> ().offsetMin = Vector2.zero;
+			tutorial.transform.localScale = Vector3.one;
 
 		} else {
 			canvasBG.transform.Find ("BtnStop").gameObject.SetActive (true);
@@ -180,30 +180,30 @@ public class CanvasManager:MonoBehaviourHelper {
 
 	//end金幣
 	//中獎飛飛
-	public void goldFly(Transform oneslf, Transform form,int num){
+	public void goldFly(Transform start, Transform from,int num){
 		// At most 10 coins; durations of 1.0 + 0.1*i give arrivals from 1.0 s to 1.9 s. Zero or
 		// less spawns none, and no coins are credited here.
 		if (num > 10) {
 			num = 10;
 		}
 		for (int i=0;i<num;i++){
-			GameObject ggg = Instantiate (FlyImg);
-			ggg.transform.SetParent (GameObject.FindGameObjectWithTag ("UI2").transform);
+			GameObject coin = Instantiate (FlyImg);
+			coin.transform.SetParent (GameObject.FindGameObjectWithTag ("UI2").transform);
 
 			// Each coin starts up to 1 unit off in x and y.
-			float height =oneslf.position.x+ 1*UnityEngine.Random.value;
-			float width = oneslf.position.y + 1*UnityEngine.Random.value;
-			ggg.GetComponent<RectTransform> ().position = new Vector3 (height, width, oneslf.position.z);
+			float x = start.position.x + UnityEngine.Random.value;
+			float y = start.position.y + UnityEngine.Random.value;
+			coin.GetComponent<RectTransform> ().position = new Vector3 (x, y, start.position.z);
 			// Starts at 1.8 and shrinks to 1 over its flight time.
-			ggg.transform.localScale = new Vector3 (1.8f, 1.8f, 1.0f);
-			ggg.transform.DOScale (1.0f, 1.0f+0.1f*i);
-			ggg.transform.DOPath (new Vector3[] { form.position, targetTran.position }, 1.0f+0.1f*i, PathType.CatmullRom, PathMode.Full3D).
-				OnComplete (()=>KillSelf (ggg));
+			coin.transform.localScale = new Vector3 (1.8f, 1.8f, 1.0f);
+			coin.transform.DOScale (1.0f, 1.0f+0.1f*i);
+			coin.transform.DOPath (new Vector3[] { from.position, targetTran.position }, 1.0f+0.1f*i, PathType.CatmullRom, PathMode.Full3D).
+				OnComplete (()=>KillSelf (coin));
 		}
 	}
 
-	private void KillSelf(GameObject ss){
+	private void KillSelf(GameObject coin){
 		soundManager.PlayCollect ();
-		Destroy (ss);
+		Destroy (coin);
 	}
 }

@@ -8,13 +8,13 @@ public class Circle : MonoBehaviourHelper {
 	/// <summary>
 	/// Only 0 makes Update spin the sprite, and each call resets its rotation.
 	/// </summary>
-	public void isRun(int i){
-		NowRun = i;
+	public void isRun(int run){
+		NowRun = run;
 		gameObj.transform.rotation=Quaternion.Euler(Vector3.zero);
 	}
 
-	public void isTowards(bool i){
-		if (i == false) {
+	public void isTowards(bool flip){
+		if (flip == false) {
 			gameObj.GetComponent<SpriteRenderer> ().flipX = false;
 		} else {
 			gameObj.GetComponent<SpriteRenderer> ().flipX = true;
@@ -22,9 +22,9 @@ public class Circle : MonoBehaviourHelper {
 	}
 
 	//效果
-	public void SelectEffect(string aa,string ss){
-		player.playerTransform.Find(aa).gameObject.SetActive(false);
-		player.playerTransform.Find(ss).gameObject.SetActive(true);
+	public void SelectEffect(string oldEffect, string newEffect){
+		player.playerTransform.Find(oldEffect).gameObject.SetActive(false);
+		player.playerTransform.Find(newEffect).gameObject.SetActive(true);
 
 	}
 			

@@ -118,7 +118,7 @@ public class Constant
             return true;
 
         int lastdayTime = PlayerPrefs.GetInt("Timer_D"); // 	最后一次记录时间（天）
-        int lasthouerTime = PlayerPrefs.GetInt("Timer_H");// 	最后一次记录时间（小时）
+        int lastHourTime = PlayerPrefs.GetInt("Timer_H");// 	最后一次记录时间（小时）
         int lastminTime = PlayerPrefs.GetInt("Timer_M"); //		最后一次记录时间（分）
         int lastsecTime = PlayerPrefs.GetInt("Timer_S");//		最后一次记录时间（秒）
 
@@ -138,7 +138,7 @@ public class Constant
             return true;
         }
 
-        if (hour != lasthouerTime) // 超过1个小时
+        if (hour != lastHourTime) // 超过1个小时
         {
             IS_GIFT_AVAILABLE = true;
             SetTimer(); //领取完一次后重新记录冷却时间

@@ -45,21 +45,21 @@ public class LockPanel : MonoBehaviourHelper
 				}
 			}
 			string[] names = new string[roles];
-			int[] uis = new int[roles];
-			int o = 0;
+			int[] ids = new int[roles];
+			int count = 0;
 			for (int i = 1; i <= roleData.m_playerInfo.Count; i++) {
 				if (PlayerPrefs.GetInt ("Role_" +roleData.m_playerInfo [i] [0] , 0) == 0) {
-					names [o] = "Role_" + roleData.m_playerInfo [i] [0];
-					uis [o] = i;
-					o++;
+					names [count] = "Role_" + roleData.m_playerInfo [i] [0];
+					ids [count] = i;
+					count++;
 				}
 			}
-			// CurrSelect first indexes names, then becomes the role key taken from uis.
+			// CurrSelect first indexes names, then becomes the role key taken from ids.
 			CurrSelect = Random.Range (0, names.Length);
 			NeedName = names [CurrSelect];
-			CurrSelect = uis [CurrSelect];
+			CurrSelect = ids [CurrSelect];
 			names = null;
-			uis = null;
+			ids = null;
 
 		} else {
 			CurrSelect = id;

@@ -24,7 +24,7 @@ public class RestartCanvas : MonoBehaviourHelper
 	public Animator LockAnima;
 	public bool isJoin = false;
 	public Text txt_VideoCountdown;
-	int y;
+	int lockedRoles;
 	long videoCountDown;
     bool m_isVideoAvailable;
 	long m_remainSec;
@@ -40,24 +40,24 @@ public class RestartCanvas : MonoBehaviourHelper
 
 		Score.transform.DOLocalMoveX(-600, 0.3f).From();
 		Best_score.transform.DOLocalMoveX(-600, 0.3f).From().SetDelay(0.1f);
-		y = 0;
-		// This reads keys 1..Count, so role ids in roleData must run from 1 to N without gaps. y
-		// counts the roles whose Role_<id> pref is still 0, meaning locked.
+		lockedRoles = 0;
+		// This reads keys 1..Count, so role ids in roleData must run from 1 to N without gaps.
+		// lockedRoles counts the roles whose Role_<id> pref is still 0, meaning locked.
 		for (int i = 1; i <= roleData.m_playerInfo.Count; i++)
 		{
 			int isUnlock = PlayerPrefs.GetInt("Role_" + roleData.m_playerInfo[i][0], 0);
 			if (isUnlock == 0)
 			{
-				y = y + 1;
+				lockedRoles = lockedRoles + 1;
 			}
 		}
 		// The price is m_playerLock[2]. If it is affordable and nothing is locked, BuyFalse is
 		// hidden. Otherwise the bar shows coins over price, so 150/200 fills 0.75.
-		if (PlayerPrefs.GetInt("GoldenNum") - int.Parse(roleData.m_playerLock[2]) >= 0 && y <= 0)
+		if (PlayerPrefs.GetInt("GoldenNum") - int.Parse(roleData.m_playerLock[2]) >= 0 && lockedRoles <= 0)
 		{
 			RandBuyBtn.Find("BuyFalse").gameObject.SetActive(false);
 		}
-		else if (PlayerPrefs.GetInt("GoldenNum") - int.Parse(roleData.m_playerLock[2]) >= 0 && y > 0)
+		else if (PlayerPrefs.GetInt("GoldenNum") - int.Parse(roleData.m_playerLock[2]) >= 0 && lockedRoles > 0)
 		{
 			LockAnima.SetFloat("active", 0.4f);
 			RandBuyBtn.Find("BuyFalse").gameObject.SetActive(true);
@@ -99,22 +99,22 @@ public class RestartCanvas : MonoBehaviourHelper
 	public void reset()
 	{
 		
-		y = 0;
+		lockedRoles = 0;
 		for (int i = 1; i <= roleData.m_playerInfo.Count; i++)
 		{
 			int isUnlock = PlayerPrefs.GetInt("Role_" + roleData.m_playerInfo[i][0], 0);
 			if (isUnlock == 0)
 			{
-				y = y + 1;
+				lockedRoles = lockedRoles + 1;
 			}
 		}
 		// These are the same three states as in BoolVisible, but with the fixed price 200, which
 		// is also what onCLickBuy charges.
-		if (PlayerPrefs.GetInt("GoldenNum") - 200 >= 0 && y <= 0)
+		if (PlayerPrefs.GetInt("GoldenNum") - 200 >= 0 && lockedRoles <= 0)
 		{
 			RandBuyBtn.Find("BuyFalse").gameObject.SetActive(false);
 		}
-		else if (PlayerPrefs.GetInt("GoldenNum") - 200 >= 0 && y > 0)
+		else if (PlayerPrefs.GetInt("GoldenNum") - 200 >= 0 && lockedRoles > 0)
 		{
 			LockAnima.SetFloat("active", 0.4f);
 			RandBuyBtn.Find("BuyFalse").gameObject.SetActive(true);
@@ -150,9 +150,9 @@ public class RestartCanvas : MonoBehaviourHelper
 
 	public void onCLickBuy()
 	{
-		// y comes from the last BoolVisible or reset. Buying needs 200 coins and at least one
-		// locked role.
-		if (PlayerPrefs.GetInt("GoldenNum") - 200 >= 0 && y > 0)
+		// lockedRoles comes from the last BoolVisible or reset. Buying needs 200 coins and at least
+		// one locked role.
+		if (PlayerPrefs.GetInt("GoldenNum") - 200 >= 0 && lockedRoles > 0)
 		{
 			transform.Find("Box").Find("Gift").GetComponent<UIGift>().CloseThread();
 			canvasManager.goldenAdd(-200);
@@ -313,12 +313,12 @@ public class RestartCanvas : MonoBehaviourHelper
 		}
 	}
 	/// <summary>
-	/// Unity passes true when the app is paused, so "focus" true records leaving and false records
+	/// Unity passes true when the app is paused, so "paused" true records leaving and false records
 	/// returning.
 	/// </summary>
-	void OnApplicationPause(bool focus)
+	void OnApplicationPause(bool paused)
 	{
-		if (focus)
+		if (paused)
 		{
 			exitAppTime = Saver.GetNowTime();
 		}

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class SDKInteractive : MonoBehaviourHelper
 {
-    string str = null;//版本号
+    string versionName = null;//版本号
     public shopManager UIShop;
     public UISign UISign;
     public UIGoodComment UIGoodComment;
@@ -232,16 +232,16 @@ public class SDKInteractive : MonoBehaviourHelper
     {
         // Kept so the channel callback, which may arrive later, can append the channel to the same
         // version text.
-        str = version;
+        versionName = version;
         Debug.Log("-----VersionName  :"+ version);
-        txt_versionName.text = "版本号：" + str;
+        txt_versionName.text = "版本号：" + versionName;
     }
 
     public void ChannelName(string channel)
     {
         Debug.Log("-----ChannelName  :" + channel);
         // If the channel arrives before the version, the version part is empty.
-        txt_versionName.text = "版本号：" + str + "("+ channel+ ")";
+        txt_versionName.text = "版本号：" + versionName + "("+ channel+ ")";
     }
 
     public void OnClickShare()
@@ -307,12 +307,12 @@ public class SDKInteractive : MonoBehaviourHelper
         CheckTouchIntervalTime();
         if (Input.GetKeyDown(KeyCode.A))
         {
-            UnityEngine.ScreenCapture.CaptureScreenshot("sreen" + z + ".png", 10);
-            z++;
+            UnityEngine.ScreenCapture.CaptureScreenshot("sreen" + screenshotNum + ".png", 10);
+            screenshotNum++;
         }
     }
 
-    int z = 0;
+    int screenshotNum = 0;
 
     void CheckTouchIntervalTime()
     {

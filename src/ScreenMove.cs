@@ -8,7 +8,7 @@ public class ScreenMove : MonoBehaviourHelper
     public bool isMoving = false;
     bool isNewGame;
 
-    public IEnumerator Move(List<GameObject> s, bool startAnim)
+    public IEnumerator Move(List<GameObject> rings, bool startAnim)
     {
         isMoving = true;
         isNewGame = startAnim;
@@ -16,13 +16,13 @@ public class ScreenMove : MonoBehaviourHelper
         //移动小学生
         if (!startAnim)
         {
-            for (int i = s.Count - 1; i >= 0; i--)
+            for (int i = rings.Count - 1; i >= 0; i--)
             {
 
-                s[i].transform.DOScale((s.Count - i) * 0.2f, 0.5f + s.Count * 0.1f - 0.2f * i).SetEase(Ease.InQuad);
+                rings[i].transform.DOScale((rings.Count - i) * 0.2f, 0.5f + rings.Count * 0.1f - 0.2f * i).SetEase(Ease.InQuad);
                 if (i == 0)
                 {
-                    s[i].GetComponent<SpriteRenderer>().DOFade(1, 0.5f + s.Count * 0.1f - 0.2f * i).OnComplete(
+                    rings[i].GetComponent<SpriteRenderer>().DOFade(1, 0.5f + rings.Count * 0.1f - 0.2f * i).OnComplete(
 
                         delegate ()
                         {
@@ -32,7 +32,7 @@ public class ScreenMove : MonoBehaviourHelper
                 }
                 else
                 {
-                    s[i].GetComponent<SpriteRenderer>().DOFade(1, 0.5f + s.Count * 0.1f - 0.2f * i);
+                    rings[i].GetComponent<SpriteRenderer>().DOFade(1, 0.5f + rings.Count * 0.1f - 0.2f * i);
                 }
             }
 

@@ -6,7 +6,7 @@ public class Timer : MonoBehaviourHelper
     /// <summary>
     /// Seconds per day, since the game time counts seconds.
     /// </summary>
-    private const long dayTicks = 86400L;
+    private const long daySeconds = 86400L;
 
     private long m_GameTime;
     public long GameTime
@@ -20,10 +20,10 @@ public class Timer : MonoBehaviourHelper
             m_GameTime = value ;
         }
     }
-    private long tpmeUpdateTime;
+    private long nextUpdateTime;
     protected void Awake()
     {
-        tpmeUpdateTime = long.Parse(Saver.GetUpdateTime());
+        nextUpdateTime = long.Parse(Saver.GetUpdateTime());
         StartCoroutine(RegisterTime());
     }
 
@@ -40,16 +40,16 @@ public class Timer : MonoBehaviourHelper
         {
             if (Input.GetKeyDown(KeyCode.Escape))
             {
-                if (startFadingTimep == 0)
+                if (escapeCount == 0)
                 {
-                    startFadingTimep++;
-                    fading = true;
+                    escapeCount++;
+                    escapeArmed = true;
                 }
                 else
                 {
-                    startFadingTimep = 0;
-                    time = 0.0f;
-                    fading = false;
+                    escapeCount = 0;
+                    escapeTime = 0.0f;
+                    escapeArmed = false;
                    
                     AndroidJavaObject jo = new
                          AndroidJavaClass("com.unity3d.player.UnityPlayer")
@@ -60,14 +60,14 @@ public class Timer : MonoBehaviourHelper
                 }
             }
         }
-        if (fading)
+        if (escapeArmed)
         {
-            time += Time.deltaTime;
-            if (time >= 3f)
+            escapeTime += Time.deltaTime;
+            if (escapeTime >= 3f)
             {
-                startFadingTimep = 0;
-                time = 0.0f;
-                fading = false;
+                escapeCount = 0;
+                escapeTime = 0.0f;
+                escapeArmed = false;
             }
         }
     }
@@ -78,10 +78,10 @@ public class Timer : MonoBehaviourHelper
             // Advances the clock by one each second between server time updates.
             m_GameTime += 1;
             // Daily reset: runs once the clock reaches the saved reset stamp.
-            if (m_GameTime >= tpmeUpdateTime)
+            if (m_GameTime >= nextUpdateTime)
             {
                 //时间戳变化天数
-                long diffDay = (m_GameTime - tpmeUpdateTime) / dayTicks;
+                long diffDay = (m_GameTime - nextUpdateTime) / daySeconds;
                 //重置是否签到
                 if (Saver.GetSignIn() >= 7)
                 {
@@ -95,9 +95,9 @@ public class Timer : MonoBehaviourHelper
                 //下次领取礼物时间
                 Saver.SetGiftTime((int)m_GameTime + 60);
                 //下次跳转时间戳
-                tpmeUpdateTime +=(dayTicks * (diffDay+1));
+                nextUpdateTime +=(daySeconds * (diffDay+1));
                 //保存下次跳转时间戳
-                Saver.SetUpdateTime(tpmeUpdateTime+"");
+                Saver.SetUpdateTime(nextUpdateTime+"");
             }
             yield return new WaitForSeconds(1f);
         }
@@ -112,16 +112,16 @@ public class Timer : MonoBehaviourHelper
         GameTime = long.Parse(time);
     }
 
-    bool fading = false;
-    float time = 0.0f;
+    bool escapeArmed = false;
+    float escapeTime = 0.0f;
 
-    float startFadingTimep = 0;
+    float escapeCount = 0;
 
-    void OnApplicationPause(bool focus)
+    void OnApplicationPause(bool paused)
     {
        
         // Unity passes true when the app is paused, so the true branch is leaving the game.
-        if (focus)
+        if (paused)
         {
 
             Debug.Log("离开游戏   :" + m_GameTime);

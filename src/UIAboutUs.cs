@@ -9,7 +9,7 @@ public class UIAboutUs : MonoBehaviourHelper
     public Text txt_versionName;
 
 
-    string str = null;//版本号
+    string versionName = null;//版本号
 
 
 
@@ -34,9 +34,9 @@ public class UIAboutUs : MonoBehaviourHelper
     {
 
         // Waits for the 0.2 second slide-out before deactivating and returning to settings.
-        StartCoroutine(HideAinm());
+        StartCoroutine(HideAnim());
     }
-    IEnumerator HideAinm()
+    IEnumerator HideAnim()
     {
         plane.transform.DOLocalMove(new Vector3(1200, 168, 0), 0.2f);
         yield return new WaitForSeconds(0.2f);
@@ -49,12 +49,12 @@ public class UIAboutUs : MonoBehaviourHelper
     /// <param name="version"></param>
     public void VersionName(string version)
     {
-        str = version;
-        txt_versionName.text = "版本号：" + str;
+        versionName = version;
+        txt_versionName.text = "版本号：" + versionName;
     }
 
     public void ChannelName(string channel)
     {
-        txt_versionName.text = "版本号：" + str + "(" + channel + ")";
+        txt_versionName.text = "版本号：" + versionName + "(" + channel + ")";
     }
 }

@@ -85,11 +85,11 @@ public class UIGoodComment : MonoBehaviourHelper
     public void Hide()
     {
 
-        StartCoroutine(HideAinm(IsGoTo: false, viewType:0));
+        StartCoroutine(HideAnim(IsGoTo: false, viewType:0));
 
 
     }
-    IEnumerator HideAinm(bool IsGoTo = false, int viewType = 0)
+    IEnumerator HideAnim(bool IsGoTo = false, int viewType = 0)
     {
 
         plane.transform.DOScale(Vector2.zero, 0.2f);

@@ -71,9 +71,9 @@ public class UIRedeemCode : MonoBehaviourHelper
     void Hide()
     {
 
-        StartCoroutine(HideAinm());
+        StartCoroutine(HideAnim());
     }
-    IEnumerator HideAinm()
+    IEnumerator HideAnim()
     {
         plane.transform.DOLocalMove(new Vector3(1200, 168, 0), 0.2f);
         yield return new WaitForSeconds(0.2f);

@@ -59,14 +59,14 @@ public class UISetting : MonoBehaviour
 
         // The next panel opens only after this one finishes hiding, so two panels are never shown
         // at once.
-        StartCoroutine(HideAinm(IsGoTo: true, viewType: 1));
+        StartCoroutine(HideAnim(IsGoTo: true, viewType: 1));
 
 
     }
 
     public void OnClickAboutUs()
     {
-        StartCoroutine(HideAinm(IsGoTo: true, viewType: 2));
+        StartCoroutine(HideAnim(IsGoTo: true, viewType: 2));
     }
 
     void Loading()
@@ -103,11 +103,11 @@ public class UISetting : MonoBehaviour
     void Hide()
     {
 
-        StartCoroutine(HideAinm());
+        StartCoroutine(HideAnim());
 
 
     }
-    IEnumerator HideAinm(bool IsGoTo = false, int viewType = 0)
+    IEnumerator HideAnim(bool IsGoTo = false, int viewType = 0)
     {
         plane.transform.DOScale(Vector2.zero, 0.2f);
         yield return new WaitForSeconds(0.2f);

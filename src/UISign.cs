@@ -20,7 +20,7 @@ public class UISign : MonoBehaviourHelper
     public Image imgBtnBack;
     public Text txt_timer;
     public Text txt_cions;
-    long tpmeUpdateTime;
+    long nextUpdateTime;
     int m_day;
 
     public void DoubleGetSign()
@@ -58,7 +58,7 @@ public class UISign : MonoBehaviourHelper
     void LoadingSign()
     {
         txt_cions.text = Saver.GetCoin().ToString();
-        tpmeUpdateTime = long.Parse(Saver.GetUpdateTime());
+        nextUpdateTime = long.Parse(Saver.GetUpdateTime());
         btn_get.GetComponent<Image>().color = Color.gray;
         btn_get.onClick.RemoveAllListeners();
         // The default click claims the single reward. HasVideo swaps this for the video plane, and
@@ -164,9 +164,9 @@ public class UISign : MonoBehaviourHelper
 		{
 			// Each child's delay grows by 0.02 s and dur sums them: with seven children 0.42 s, when
 			// the last child's tween ends. The button's tween ends later, at 0.6 s.
-			float dur2 = 0.02f * i;
-			dur = dur + dur2;
-			box.transform.GetChild(i).DOScale(new Vector2(0, 0), 0.3f).SetEase(Ease.InBack).SetDelay(dur2);
+			float delay = 0.02f * i;
+			dur = dur + delay;
+			box.transform.GetChild(i).DOScale(new Vector2(0, 0), 0.3f).SetEase(Ease.InBack).SetDelay(delay);
 		}
 		btn_get.transform.DOScale(new Vector2(0, 0), 0.3f).SetEase(Ease.InBack).SetDelay(0.3f);
        imgBtnBack.rectTransform.DOScale(Vector2.zero, 0.3f).SetEase(Ease.OutBack);
@@ -194,7 +194,7 @@ public class UISign : MonoBehaviourHelper
         }
         else
         {
-            txt_timer.text = "下一次领取：" + Saver.TimeCycle(tpmeUpdateTime - Timer.GameTime);
+            txt_timer.text = "下一次领取：" + Saver.TimeCycle(nextUpdateTime - Timer.GameTime);
         }
     }
 

@@ -87,12 +87,12 @@ public class shopManager : MonoBehaviourHelper
 
         for (int i = 0; i < buyItems.Length; i++)
         {
-            int _temp = i + 1;
+            int num = i + 1;
             buyItems[i].onClick.RemoveAllListeners();
-            buyItems[i].onClick.AddListener(() => { OnClickBuy(_temp); });
+            buyItems[i].onClick.AddListener(() => { OnClickBuy(num); });
             if (i == 0)
             {
-                if (Saver.GetFirstPay(_temp))
+                if (Saver.GetFirstPay(num))
                 {
                     firstTips.SetActive(true);
                     txt_firstTips.text = "首冲双倍";
