@@ -128,7 +128,7 @@ public class UIRole : MonoBehaviourHelper {
             m_listBtn.Add(newObj.GetComponent<Image>());
             // The first box sits at -gap*5, so with 11 boxes and gap 200 the boxes cover
             // -1000..1000 and box 5 sits at 0.
-            offsetX = -gap * 5;
+            offsetX = -gap * m_centerIndex;
             newObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(i * gap + offsetX, 0);
             newObj.GetComponent<RectTransform>().localScale =new Vector2(scale, scale);
             SetImage(newObj.GetComponent<Image>());
@@ -427,11 +427,9 @@ public class UIRole : MonoBehaviourHelper {
     {
        
         int gold = PlayerPrefs.GetInt("GoldenNum");
-        // Checks against rolePrice, but the deduction below uses a literal 200, so both values
-        // must change together.
         if (gold - rolePrice >= 0)
         {
-            canvasManager.goldenAdd(-200);
+            canvasManager.goldenAdd(-rolePrice);
             GameObject.FindGameObjectWithTag("UI").transform.Find("Start").GetComponent<StartCanvas>().Button_start.gameObject.SetActive(true);
             GameObject.FindGameObjectWithTag("UI").transform.Find("Start").GetComponent<StartCanvas>().isPress = false;
             GameObject.FindGameObjectWithTag("UI2").transform.Find("LockPanel").gameObject.SetActive(true);
